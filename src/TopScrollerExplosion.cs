@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class AoEDamage
+{
+    private float thisRadius, thisDuration;
+    private Vector3 thisPosition;
+    private string target;
+    private int thisDamage;
+    private Transform[] damagedTargets;
+
+    /// <summary>
+    /// Uses plain distance to the transform origin, not the collider.
+    /// </summary>
+    public static void SingleShot(Vector3 position, float radius, int damage, string targetTag = "Enemy", bool relativeToDistance = false)
+    {
+        GameObject[] targets = GameObject.FindGameObjectsWithTag(targetTag);
+        foreach(GameObject target in targets)
+        {
+            float distance = Vector3.Distance(position, target.transform.position);
+
+            if(distance <= radius)
+            {
+                HealthHandler health = target.GetComponent<HealthHandler>();
+                if(health != null)
+                {
+                    if(relativeToDistance){
+                        // The scale grows with distance: the centre deals 0 and the edge deals
+                        // full damage. For example, damage 10 at half the radius rounds to 5.
+                        health.Damage(Mathf.RoundToInt(damage * (distance / radius)));
+                    }else{
+                        health.Damage(damage);
+                    }
+                }
+            }
+        }
+    }
+}
+
+public class TopScrollerExplosion : MonoBehaviour
+{
+    public int damage = 10;
+    public float range = 1, duration = 1;
+    private string targetTag = "Enemy";
+
+	/// <summary>
+	/// Damage is applied once, on the first frame. The object only stays around for duration
+	/// seconds as a visual.
+	/// </summary>
+	void Start ()
+    {
+        Destroy(this.gameObject, duration);
+        Transform[] targets = Utility.GetTransformsWithinRangeByTag(targetTag, transform.position, range);
+
+        foreach(Transform target in targets)
+        {
+            HealthHandler hitTargetHealth = target.GetComponent<HealthHandler>();
+            if(hitTargetHealth != null)
+            {
+                hitTargetHealth.Damage(damage);
+            }
+        }
+	}
+	
+	void Update ()
+    {
+	    
+	}
+}
