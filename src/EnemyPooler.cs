@@ -40,9 +40,8 @@ public class EnemyPooler : MonoBehaviour {
 	
 	public GameObject GetPooledEnemy(Transform enemyType) {
 		GameObject findEnemy = Pool.FindAll(delegate(GameObject obj) {
-			// Matches by name, so pooled instances must keep the prefab's name; Unity's clones
-			// carry a "(Clone)" suffix.
-			return obj.name == enemyType.name;
+			// Matches by name; Unity's clones carry a "(Clone)" suffix after the prefab's name.
+			return obj.name == enemyType.name + "(Clone)";
 		}).Find(delegate(GameObject obj) {
 					return !obj.activeInHierarchy;
 				});

@@ -88,9 +88,9 @@ public class HighScores : MonoBehaviour {
 	}
 
 	public void SaveNewHighScore(string player1Name, string player2Name, int playerScore) {
-		// Inserts after the last strictly higher score, so ties rank below existing equal scores;
+		// Inserts after the last higher or equal score, so ties rank below existing equal scores;
 		// e.g. scores 90,50,50 and 50 gives index 3.
-		int position = highScores.FindLastIndex(x => x.score > playerScore);
+		int position = highScores.FindLastIndex(x => x.score >= playerScore);
 		currentSelectionIndex = position + 1;
 
 		// Check if new entry fits on high score list

@@ -162,7 +162,7 @@ public class MenuController : MonoBehaviour {
 			while (System.IO.File.Exists (Application.dataPath + "/screenshot_" + Utility.GetDate () + "_" + s + i + ".png")) {
 				i++;
 				if (i == 10)
-					s = "0";
+					s = string.Empty;
 			}
 			
 			BugSlayer.Slay("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + s + i + ".png'.");
