@@ -1,0 +1,6 @@
+public enum MovementType {
+	Straight,
+	Sinusoidal_Rotating,
+	Sinusoidal,
+	Diagonal
+}

@@ -1,0 +1,7 @@
+public enum PowerupType {
+	Shield,
+	Bomb,
+	Missiles,
+	Beam,
+	Cannon
+}
