@@ -44,6 +44,13 @@ static class Run {
 		Host.Frame();
 	}
 
+	// Runs frames until the spawner's next wave is out; returns it.
+	public static GameObject[] Wave() {
+		while (!EnemyPooler.Instance.Pool.Exists(e => e.activeSelf))
+			Host.Frame();
+		return EnemyPooler.Instance.Pool.FindAll(e => e.activeSelf).ToArray();
+	}
+
 	public static string Text {
 		get { return string.Join("\n", Host.Labels.Select(l => l.text)); }
 	}
