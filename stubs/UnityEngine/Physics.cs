@@ -157,6 +157,12 @@ namespace UnityEngine {
 				Send(a, "OnCollisionEnter", Hit(b, point));
 				Send(b, "OnCollisionEnter", Hit(a, point));
 			}
+			// A collider switched off by a message loses its contacts, as in Unity.
+			touching.RemoveWhere(pair => !Touchable(pair.Item1) || !Touchable(pair.Item2));
+		}
+
+		static bool Touchable(Collider col) {
+			return col.enabled && !col.destroyed && col.gameObject.activeInHierarchy;
 		}
 
 		static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
