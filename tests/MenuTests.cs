@@ -30,6 +30,8 @@ public class MenuTests {
 		for (int i = 0; i < 3; i++)
 			Run.Press(KeyCode.RightArrow);
 		Assert.DoesNotContain("Player", Run.Text);
+		Assert.Equal(Color.white, Host.Labels.Last().colour);
+		Assert.Equal(0.4f, Host.Labels[0].colour.a);
 		Assert.False(MenuController.Instance.player1.enabled);
 		Run.Press(KeyCode.LeftArrow);
 		Assert.Contains("Player 2", Run.Text);

@@ -57,7 +57,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public sealed class GameObject : Object {
 		public string tag = "Untagged";

@@ -114,11 +114,10 @@ namespace UnityEngine {
 	}
 
 	public class LineRenderer : Renderer {
-		public Color startColor, endColor;
+		public Color startColor;
 
 		public void SetColors(Color start, Color end) {
 			startColor = start;
-			endColor = end;
 		}
 	}
 
@@ -168,11 +167,6 @@ namespace UnityEngine {
 
 		public void SetBool(string name, bool value) {
 			values[name] = value;
-		}
-
-		public bool GetBool(string name) {
-			object value;
-			return values.TryGetValue(name, out value) && (bool)value;
 		}
 	}
 
