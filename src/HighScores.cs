@@ -183,8 +183,9 @@ public class HighScores : MonoBehaviour {
 	}
 
 	void OnApplicationQuit() {
-		// Names still being edited at quit are saved as they stand.
-		if (AddingNewEntry) {
+		// Names still being edited at quit are saved as they stand; before the table scene the
+		// placeholder names stay.
+		if (AddingNewEntry && HighScoreDisplay.Instance) {
 			SaveHighScorePlayerNames(HighScoreDisplay.Instance.player1Name, HighScoreDisplay.Instance.player2Name);
 		}
 		var ms = new MemoryStream();

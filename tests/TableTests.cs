@@ -39,6 +39,19 @@ public class TableTests {
 	}
 
 	[Fact]
+	public void QuittingAtGameOverKeepsTheNewScore() {
+		Run.Game();
+		GameController.controller.AddScore(300);
+		GameController.controller.lives = 0;
+		Run.Ship().GetComponent<HealthHandler>().Damage(100);
+		Run.Frames(2);
+		Assert.False(Host.Frame(KeyCode.Escape));
+		Run.Start("HighScores", Run.Data);
+		Host.Frame();
+		Assert.Contains(" 1st:     300  -  PL1", Run.Text);
+	}
+
+	[Fact]
 	public void NameEntryWrapsAroundLettersAndPlaces() {
 		Run.Start();
 		HighScores.Instance.SaveNewHighScore("PL1", string.Empty, 100);
