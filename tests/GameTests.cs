@@ -172,6 +172,11 @@ public class GameTests {
 		Assert.True(shot.transform.forward.y < 0);
 		Run.Frames(60);
 		Assert.Equal(0.9f, Run.Health(Run.Ship()), 3);
+
+		gunship.SetActive(false);
+		Run.Enemy("Warden", -5, 0).GetComponent<Enemy>().enabled = false;
+		Run.Frames(20);
+		Assert.Equal(0.8f, Run.Health(Run.Ship()), 3);
 	}
 
 	[Fact]
