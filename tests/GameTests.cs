@@ -219,10 +219,7 @@ public class GameTests {
 	[Fact]
 	public void GameOverStoresTheScoreAndEnterShowsTheTable() {
 		Run.Game();
-		GameController.controller.lives = 0;
-		GameController.controller.AddScore(700);
-		Run.Ship().GetComponent<HealthHandler>().Damage(100);
-		Run.Frames(2);
+		Run.LoseLastLife(700);
 		Assert.False(Run.Ship().activeSelf);
 		Assert.Equal("NEW HIGHSCORE!\nFinal Score: 700\nPress [ENTER] to continue!", Run.Text);
 		Assert.True(Camera.main.GetComponent<GrayscaleEffect>().enabled);
@@ -238,9 +235,7 @@ public class GameTests {
 		Run.Game();
 		for (int i = 0; i < 10; i++)
 			HighScores.Instance.SaveNewHighScore("AAA", string.Empty, 100);
-		GameController.controller.lives = 0;
-		Run.Ship().GetComponent<HealthHandler>().Damage(100);
-		Run.Frames(2);
+		Run.LoseLastLife(0);
 		Assert.StartsWith("GAME OVER\nFinal Score: 0", Run.Text);
 		Host.Frame(KeyCode.Return);
 		Run.Frames(30);

@@ -44,6 +44,14 @@ static class Run {
 		Host.Frame();
 	}
 
+	// The last life's ship dies with this score: the game is over.
+	public static void LoseLastLife(int score) {
+		GameController.controller.AddScore(score);
+		GameController.controller.lives = 0;
+		Ship().GetComponent<HealthHandler>().Damage(100);
+		Frames(2);
+	}
+
 	// Runs frames until the spawner's next wave is out; returns it.
 	public static GameObject[] Wave() {
 		while (!EnemyPooler.Instance.Pool.Exists(e => e.activeSelf))

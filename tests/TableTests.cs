@@ -12,10 +12,7 @@ public class TableTests {
 	[Fact]
 	public void ANamedEntryIsKeptForTheNextRunAndPClearsTheTable() {
 		Run.Game();
-		GameController.controller.AddScore(500);
-		GameController.controller.lives = 0;
-		Run.Ship().GetComponent<HealthHandler>().Damage(100);
-		Run.Frames(2);
+		Run.LoseLastLife(500);
 		Host.Frame(KeyCode.Return);
 		Run.Frames(30);
 		Run.Press(KeyCode.UpArrow);
@@ -41,10 +38,7 @@ public class TableTests {
 	[Fact]
 	public void QuittingAtGameOverKeepsTheNewScore() {
 		Run.Game();
-		GameController.controller.AddScore(300);
-		GameController.controller.lives = 0;
-		Run.Ship().GetComponent<HealthHandler>().Damage(100);
-		Run.Frames(2);
+		Run.LoseLastLife(300);
 		Assert.False(Host.Frame(KeyCode.Escape));
 		Run.Start("HighScores", Run.Data);
 		Host.Frame();

@@ -124,9 +124,7 @@ public class WorldTests {
 		Assert.EndsWith("Bombs: 3\nScore: 0", Run.Text);
 		Run.Frames(30);
 		Assert.Equal(0.1f, Run.Ship().GetComponent<TopScrollerGenerator>().GetEnergyFactor(), 2);
-		GameController.controller.lives = 0;
-		Run.Ship().GetComponent<HealthHandler>().Damage(100);
-		Run.Frames(2);
+		Run.LoseLastLife(0);
 		Assert.Contains("GAME OVER\nYOU GOT 0 POINTS\nPRESS <ENTER> TO PLAY AGAIN", Run.Text);
 		Host.Frame(KeyCode.Return);
 		Assert.Equal(2, Run.Log.Count(line => line == "scene TopScroller"));
