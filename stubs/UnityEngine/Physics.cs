@@ -127,12 +127,13 @@ namespace UnityEngine {
 					obj.transform.position += body.velocity * Time.deltaTime;
 			}
 			List<Collider> cols = Colliders();
+			Bounds[] bounds = cols.ConvertAll(c => c.bounds).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider)> triggers = new List<(Collider, Collider)>(), enters = new List<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++) {
 				for (int j = i + 1; j < cols.Count; j++) {
 					Collider a = cols[i], b = cols[j];
-					if (ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !a.bounds.Intersects(b.bounds))
+					if (ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !bounds[i].Intersects(bounds[j]))
 						continue;
 					Rigidbody bodyA = a.attachedRigidbody;
 					if (!(bodyA is null) && ReferenceEquals(bodyA, b.attachedRigidbody))
