@@ -94,7 +94,7 @@ public class GameTests {
 	public void BombKillsEnemiesClearsShotsAndShakesTheCamera() {
 		Run.Game();
 		GameObject a = Run.Enemy("Drone", -6, 3), b = Run.Enemy("Drone", -6, -3);
-		Projectile enemyShot = Run.Shots("Enemy shots").Length == 0 ? GameObject.Find("Enemy shots").GetComponentsInChildren<Projectile>(true)[0] : null;
+		Projectile enemyShot = GameObject.Find("Enemy shots").GetComponentsInChildren<Projectile>(true)[0];
 		enemyShot.Fire(a.transform);
 		Host.Frame(KeyCode.RightShift);
 		Assert.Contains("Bombs: 2", Run.Text);
