@@ -81,9 +81,8 @@ public class AudioHandler : MonoBehaviour {
 			volume = volume + (volumeChange * volumeMultiplier * Time.deltaTime);
 			if(volume <= 0 || volume >= (1f * volumeMultiplier)) {
 				volumeChange = 0;
-				// Snaps an overshoot back into range; note volume is multiplied again here, so
-				// this only lands on full volume when the multiplier is 1.
-				volume = Mathf.Clamp(volume * volumeMultiplier,0, 1);
+				// Snaps an overshoot back into range, so M can toggle again.
+				volume = Mathf.Clamp(volume, 0, 1f * volumeMultiplier);
 			}
 		}
 		
@@ -130,7 +129,7 @@ public class AudioHandler : MonoBehaviour {
 		}
 		
 		// Every pooled source is busy, so the pool grows by one; it never shrinks.
-		AddSFX().Play(audioClip, position, priority);
+		AddSFX().Play(audioClip, position, compress, priority);
 	}
 	
 	

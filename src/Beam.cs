@@ -76,7 +76,7 @@ public class Beam : MonoBehaviour {
 				}
 				
 				if(distanceF < 64f) {
-					WeaponHitHandler.EmitBarrierHit(checkRay.GetPoint(distanceF), myType.colour, 1, 1);
+					WeaponHitHandler.EmitBarrierHit(checkRay.GetPoint(distanceF), myCol, 1, 1);
 				}
 				
 				// Z scale is half the distance, so the mesh is assumed to be two units long along

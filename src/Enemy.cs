@@ -30,6 +30,11 @@ public class Enemy : MonoBehaviour {
 		myObj.layer = 8;
 	}
 	
+	// A pooled enemy starts each life unseen, wherever its last one ended.
+	private void OnEnable() {
+		hasBeenOnScreen = false;
+	}
+	
 	void Update () {
 		HandleMovement();
 		

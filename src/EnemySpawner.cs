@@ -59,7 +59,9 @@ public class EnemySpawner : MonoBehaviour {
 			Vector3 enemyBasePosition = new Vector3(spawnDistance, spawnPositions[spawnN], 0);
 			
 			GameObject newEnemy = EnemyPooler.Instance.GetPooledEnemy(newEnemyTransform);
-			// A null from the pooler when it cannot grow would throw here.
+			// The lane stays empty when the pool is spent and may not grow.
+			if(newEnemy == null)
+				continue;
 			newEnemy.transform.position = enemyBasePosition;
 			newEnemy.transform.rotation = newEnemyTransform.rotation;
 			newEnemy.SetActive(true);

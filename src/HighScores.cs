@@ -74,6 +74,8 @@ public class HighScores : MonoBehaviour {
 	void Update() {
 		if (Input.GetKeyDown("p")) {
 			highScores.Clear();
+			// An entry being named goes with the table.
+			currentSelectionIndex = -1;
 			print ("HIGHSCORES CLEARED!");
 		}
 	}

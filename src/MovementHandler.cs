@@ -17,25 +17,24 @@ public class MovementHandler : MonoBehaviour {
 		if (!automove) {
 			currentSpeed = Vector3.zero;
 		} else {
-			// Computed once from the Start frame's deltaTime, so automatic movement speed depends
-			// on that first frame rate.
-			currentSpeed = myTrans.right * speed * Time.deltaTime;
+			// Units per second; Update scales it by each frame's time.
+			currentSpeed = myTrans.right * speed;
 		}
 	}
 	
 	// Update is called once per frame
 	void Update () {		
 		if (currentSpeed != Vector3.zero) {
-			myTrans.Translate (currentSpeed);
+			myTrans.Translate (currentSpeed * Time.deltaTime);
 		}
 	}
 	
 	/// <summary>
-	/// Clamps each axis to -1..1 so that input cannot exceed speed; the step is scaled by the frame
-	/// time at the moment of the call.
+	/// Clamps each axis to -1..1 so that input cannot exceed speed; Update scales the speed by the
+	/// frame time.
 	/// </summary>
 	public void GiveInput(float xAxis = 0, float yAxis = 1) {
-		currentSpeed = new Vector3 (Mathf.Clamp (xAxis, -1, 1), Mathf.Clamp (yAxis, -1, 1), 0) * speed * Time.deltaTime;
+		currentSpeed = new Vector3 (Mathf.Clamp (xAxis, -1, 1), Mathf.Clamp (yAxis, -1, 1), 0) * speed;
 	}
 	
 	public Vector3 GetCurrentSpeed() {

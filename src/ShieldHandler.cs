@@ -222,8 +222,8 @@ public class ShieldHandler : MonoBehaviour
             return 0;
         }
 
-        //So, it's not infinite and isn't transitioning
-        if(opacity == 1)
+        //So, it's not infinite and isn't transitioning; a charge must remain
+        if(opacity == 1 && shieldAmount > 0)
         {
             // The last charge breaks the shield. The charge count still drops to zero below.
             if(shieldAmount == 1)
@@ -245,8 +245,7 @@ public class ShieldHandler : MonoBehaviour
             return 0;
         }
 
-        // Reached with no charges, or with charges at opacity above 0 but below 1 (that case is
-        // caught earlier).
+        // Reached with no charges, also in the frame the last one broke (opacity still 1).
         return 1;
     }
 

@@ -24,9 +24,9 @@ public class AoEDamage
                 if(health != null)
                 {
                     if(relativeToDistance){
-                        // The scale grows with distance: the centre deals 0 and the edge deals
-                        // full damage. For example, damage 10 at half the radius rounds to 5.
-                        health.Damage(Mathf.RoundToInt(damage * (distance / radius)));
+                        // The scale falls with distance: the centre deals full damage and the edge
+                        // deals 0. For example, damage 10 at a fifth of the radius gives 8.
+                        health.Damage(Mathf.RoundToInt(damage * (1 - distance / radius)));
                     }else{
                         health.Damage(damage);
                     }

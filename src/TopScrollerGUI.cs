@@ -11,15 +11,15 @@ public class TopScrollerGUI : MonoBehaviour
     private HealthHandler playerHealth;
     private TopScrollerGenerator playerEnergy;
     /// <summary>
-    /// This is captured when the field initialises, so a later screen resize does not change the
-    /// playfield width.
+    /// This is captured in Start, so a later screen resize does not change the playfield width.
     /// </summary>
-    private float viewWidth = Screen.height * 0.7f;
+    private float viewWidth;
     private float hitGradientOpacity;
     private float borderWidth;
 
 	void Start ()
     {
+        viewWidth = Screen.height * 0.7f;
         style = new GUIStyle();
         style.font = font;
         style.normal.textColor = textColour;

@@ -82,6 +82,8 @@ public class GameTests {
 		Assert.Equal(0.5f, Run.Health(drone));
 
 		drone.SetActive(false);
+		// A beam without a weapon type is cut short too.
+		Run.Ship().GetComponentInChildren<Beam>().myType = null;
 		GameObject warden = Run.Enemy("Warden", -4, 0);
 		warden.GetComponent<Enemy>().moveDir = MovementType.Straight;
 		Host.Frame(KeyCode.Return);
@@ -136,6 +138,15 @@ public class GameTests {
 		Assert.All(wave, e => Assert.InRange(EnemyPooler.Instance.Pool.IndexOf(e), 0, 11));
 		Run.Frames(3000);
 		Assert.InRange(EnemyPooler.Instance.Pool.Count, 12, 40);
+
+		// A retired enemy taken again comes in from beyond the right edge.
+		Run.Game();
+		GameObject drone = Run.Enemy("Drone", 0, 6);
+		while (drone.activeSelf)
+			Host.Frame();
+		Assert.Same(drone, Run.Enemy("Drone", right + 1, 6));
+		Run.Frames(60);
+		Assert.True(drone.activeSelf);
 	}
 
 	[Fact]
@@ -145,6 +156,12 @@ public class GameTests {
 		Run.Spawner.enabled = true;
 		float[] lanes = Run.Wave().Select(e => e.transform.position.y).OrderBy(y => y).ToArray();
 		Assert.Equal(new float[] { -6, -3, 0, 3, 6 }, lanes);
+
+		// A pool that may not grow fills only the lanes it can.
+		for (int i = 0; i < 3; i++)
+			EnemyPooler.Instance.pooledEnemySettings[i].willGrow = false;
+		Run.Frames(250);
+		Assert.Equal(12, EnemyPooler.Instance.Pool.Count);
 	}
 
 	[Fact]

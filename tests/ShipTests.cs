@@ -72,6 +72,9 @@ public class ShipTests {
 		Run.Frames(20);
 		Assert.Equal(0, shield.Damage());
 		Assert.Equal(0, shield.shieldAmount);
+		// A second hit in the frame the last charge breaks gets through.
+		Assert.Equal(1, shield.Damage());
+		Assert.Equal(0, shield.shieldAmount);
 		Host.Frame();
 		Assert.Equal(1, shield.Damage());
 

@@ -58,6 +58,12 @@ public class TableTests {
 		Assert.Equal("-L2", HighScoreDisplay.Instance.player1Name);
 		Run.Press(KeyCode.UpArrow);
 		Assert.Equal("AL2", HighScoreDisplay.Instance.player1Name);
+
+		// Clearing the table while naming ends the naming; Enter goes back to the menu.
+		Run.Press(KeyCode.P);
+		Host.Frame(KeyCode.Return);
+		Run.Frames(30);
+		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	[Fact]

@@ -21,6 +21,17 @@ public class WorldTests {
 		Run.Frames(30);
 		Assert.True(music.isPlaying);
 		Assert.Equal(1, music.volume);
+
+		// After game over the music is quieter, and M still mutes it once it has faded in.
+		Run.Press(KeyCode.M);
+		Run.Frames(30);
+		Run.LoseLastLife(0);
+		Run.Press(KeyCode.M);
+		Run.Frames(60);
+		Assert.True(music.isPlaying);
+		Run.Press(KeyCode.M);
+		Run.Frames(60);
+		Assert.False(music.isPlaying);
 	}
 
 	[Fact]
@@ -33,6 +44,9 @@ public class WorldTests {
 		CameraShaker.ScreenShake(Vector3.zero);
 		Host.Frame();
 		Assert.Equal(0.5f, AudioHandler.Instance.sfxVolume, 3);
+		// A source added while all are busy plays as asked, at the ducked volume.
+		AudioHandler.Hit(Vector3.zero);
+		Assert.Equal(0.5f, AudioHandler.Instance.GetComponentsInChildren<SFX>().Last().audio.volume, 3);
 	}
 
 	[Fact]
@@ -147,8 +161,8 @@ public class WorldTests {
 		Assert.False(near.activeSelf);
 		Assert.Equal(1, Run.Health(far));
 
-		// Damage that grows with the distance from the centre.
-		AoEDamage.SingleShot(new Vector3(6, 5, 0), 4, 10, "Enemy", true);
-		Assert.Equal(0.75f, Run.Health(far));
+		// Damage that falls off with the distance from the centre.
+		AoEDamage.SingleShot(new Vector3(7, 5, 0), 5, 10, "Enemy", true);
+		Assert.Equal(0.6f, Run.Health(far));
 	}
 }
