@@ -79,8 +79,8 @@ public class Explosion : MonoBehaviour {
 	
 	public void Activate(Vector3 position, float duration = 0.5f, bool screenShake = true) {
 		if(screenShake) {
-			// Shakes from the explosion's current position, before it is moved to the new one.
-			CameraShaker.ScreenShake(transform.position, duration);
+			// Shakes from the explosion's new position.
+			CameraShaker.ScreenShake(position, duration);
 		}
 		
 		totalDuration = duration;

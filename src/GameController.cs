@@ -153,7 +153,7 @@ public class GameController : MonoBehaviour {
 				}
 			}
 			BugSlayer.Slay("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + extraZero + screenshotNumber + ".png'.");
-			Application.CaptureScreenshot("screenshot_" + Utility.GetDate() + "_" + extraZero + screenshotNumber + ".png");
+			Application.CaptureScreenshot(Application.dataPath + "/screenshot_" + Utility.GetDate() + "_" + extraZero + screenshotNumber + ".png");
 		}
 	}
 

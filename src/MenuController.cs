@@ -166,7 +166,7 @@ public class MenuController : MonoBehaviour {
 			}
 			
 			BugSlayer.Slay("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + s + i + ".png'.");
-			Application.CaptureScreenshot ("screenshot_" + Utility.GetDate() + "_" + s + i + ".png");
+			Application.CaptureScreenshot (Application.dataPath + "/screenshot_" + Utility.GetDate() + "_" + s + i + ".png");
 		}
 	}
 

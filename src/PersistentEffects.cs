@@ -10,11 +10,13 @@ public class PersistentEffects : MonoBehaviour {
 	
 	void Awake () {
 		// Survives scene loads, so menu sounds keep playing through the switch into the game
-		// scene.
+		// scene; the copy from a later load of the menu goes.
 		DontDestroyOnLoad(gameObject);
 		
 		if (!Instance) {
 			Instance = this;
+		} else {
+			Destroy(gameObject);
 		}
 		
 		myAudio = audio;

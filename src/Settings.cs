@@ -8,8 +8,8 @@ public class Settings : MonoBehaviour {
 
     void Awake()
     {
-        // The first instance wins the static slot. Later copies still survive scene loads.
-        if(!Instance){ Instance = this; }
+        // The first instance wins the static slot; later copies go.
+        if(!Instance){ Instance = this; } else { Destroy(this.gameObject); }
         DontDestroyOnLoad(this.gameObject);
     }
 }

@@ -79,13 +79,14 @@ public class ShieldHandler : MonoBehaviour
 
             // Clamped at zero so the <= 0 checks below hold exactly.
             invulnerabilityTime = Mathf.Max(invulnerabilityTime - Time.deltaTime, 0);
-            // Over the last 0.2 seconds the tint fades to transparent. For example, 0.1 seconds
-            // left gives half the invulnerability colour.
+            // Over the last 0.2 seconds the tint fades to transparent, or to the shield colour
+            // while charges remain. For example, 0.1 seconds left gives half the invulnerability
+            // colour.
             if(invulnerabilityTime <= 0.2f)
             {
                 Renderer[] rendsChange = shieldTransform.GetComponentsInChildren<Renderer>();
                 foreach(Renderer renderer in rendsChange){
-                    renderer.material.SetColor("_TintColor", Color.Lerp(new Color(0, 0, 0, 0), invulnerabilityColour, invulnerabilityTime / 0.2f));
+                    renderer.material.SetColor("_TintColor", Color.Lerp(shieldAmount > 0 ? shieldColour : new Color(0, 0, 0, 0), invulnerabilityColour, invulnerabilityTime / 0.2f));
                 }
 
                 // The collider is dropped only if no charges remain to keep the shield up.
@@ -264,10 +265,11 @@ public class ShieldHandler : MonoBehaviour
         }
         else
         {
-            shieldCollider.enabled = false;
+            // Timed invulnerability or charges keep the shield up.
+            shieldCollider.enabled = GetBlockStatus();
             Renderer[] rendsChange = shieldTransform.GetComponentsInChildren<Renderer>();
             foreach(Renderer renderer in rendsChange){
-                renderer.material.SetColor("_TintColor", Color.black);
+                renderer.material.SetColor("_TintColor", invulnerabilityTime > 0 ? invulnerabilityColour : shieldAmount > 0 ? shieldColour : Color.black);
             }
             AudioHandler.DeActivateShield(shieldTransform.position);
         }
