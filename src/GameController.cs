@@ -152,7 +152,7 @@ public class GameController : MonoBehaviour {
 					extraZero = string.Empty;
 				}
 			}
-			BugSlayer.Slay("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + extraZero + screenshotNumber + ".png'.");
+			Debug.Log("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + extraZero + screenshotNumber + ".png'.");
 			Application.CaptureScreenshot(Application.dataPath + "/screenshot_" + Utility.GetDate() + "_" + extraZero + screenshotNumber + ".png");
 		}
 	}

@@ -165,7 +165,7 @@ public class MenuController : MonoBehaviour {
 					s = string.Empty;
 			}
 			
-			BugSlayer.Slay("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + s + i + ".png'.");
+			Debug.Log("Saving screenshot 'screenshot_" + Utility.GetDate() + "_" + s + i + ".png'.");
 			Application.CaptureScreenshot (Application.dataPath + "/screenshot_" + Utility.GetDate() + "_" + s + i + ".png");
 		}
 	}
