@@ -116,13 +116,13 @@ public class HealthHandler : MonoBehaviour {
 
 	void OnCollisionEnter(Collision collision) {
 		foreach(ContactPoint contact in collision.contacts) {
-			Projectile soPhallic = contact.otherCollider.GetComponent<Projectile>();
-			if (soPhallic != null) {
+			Projectile projectile = contact.otherCollider.GetComponent<Projectile>();
+			if (projectile != null) {
 				// Neutral objects take damage from any projectile, regardless of its target tags.
-				if (soPhallic.CheckTargetTag(myTag) || myTag == "Neutral") {
-					Damage(soPhallic.currentDamage);
+				if (projectile.CheckTargetTag(myTag) || myTag == "Neutral") {
+					Damage(projectile.currentDamage);
 					AudioHandler.Hit(contact.point);
-					soPhallic.Death(contact.point);
+					projectile.Death(contact.point);
 				}
 			} else if(myTag == "Player") {
 				if (contact.otherCollider.transform.root.tag == "Enemy" || contact.otherCollider.transform.root.tag == "Neutral") {

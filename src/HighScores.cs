@@ -39,10 +39,10 @@ public class HighScores : MonoBehaviour {
 		// scene.
 		DontDestroyOnLoad(gameObject);
 
-		LoadhighScores();
+		LoadHighScores();
 	}
 
-	void LoadhighScores() {
+	void LoadHighScores() {
 		string s = PlayerPrefs.GetString("HighScores");
         // Stored data that fails to decode or parse is dropped for an empty table.
         if (!String.IsNullOrEmpty(s)) {

@@ -55,8 +55,8 @@ public class Powerup : MonoBehaviour {
 		}
 	}
 		
-	public void Spawn(Vector3 spawnPosistion) {
-	   	myTrans.position = spawnPosistion;
+	public void Spawn(Vector3 spawnPosition) {
+	   	myTrans.position = spawnPosition;
 		myObj.SetActive(true);   
 	}
 

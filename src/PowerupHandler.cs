@@ -40,10 +40,10 @@ public class PowerupHandler : MonoBehaviour {
 			index = Random.Range(0, powerupPrefabs.Length);
 		}
 
-		Transform myTrans = (Transform)Instantiate (powerupPrefabs [index]);
-		myTrans.gameObject.SetActive (false);
-		myTrans.parent = this.myTrans;
-		Powerup script = myTrans.GetComponent<Powerup> ();
+		Transform powerup = (Transform)Instantiate (powerupPrefabs [index]);
+		powerup.gameObject.SetActive (false);
+		powerup.parent = myTrans;
+		Powerup script = powerup.GetComponent<Powerup> ();
 		pooledPowerups.Add (script);
 		return script;
 	}
