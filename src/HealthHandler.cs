@@ -148,10 +148,8 @@ public class HealthHandler : MonoBehaviour {
 	}
 
 	public float GetHealthFactor() {
-		float cur = (float)currentHealth;
-		float max = (float)maximumHealth;
 		// Returns the fraction of health left, e.g. 30 of 100 gives 0.3; a maximum of 0 divides by
 		// zero.
-		return cur/max;
+		return (float)currentHealth / maximumHealth;
 	}
 }

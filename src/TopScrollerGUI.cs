@@ -92,7 +92,7 @@ public class TopScrollerGUI : MonoBehaviour
 
         // The bar is 100 blips tall filling the screen height, each twice as wide as tall. It
         // empties from the top: at 0.75 health, the top 25 blips are empty.
-        float blipHeight = (float)Screen.height / (float)blipCount;
+        float blipHeight = (float)Screen.height / blipCount;
         float blipWidth = blipHeight * 2;
         // borderWidth is set in CropViewSides, which runs before this in OnGUI, so the first frame
         // still uses the value from the previous frame.
@@ -117,7 +117,7 @@ public class TopScrollerGUI : MonoBehaviour
             playerEnergy = GameObject.FindGameObjectWithTag("Player").GetComponent<TopScrollerGenerator>();
         }
 
-        float blipHeight = (float)Screen.height / (float)blipCount;
+        float blipHeight = (float)Screen.height / blipCount;
         float blipWidth = blipHeight * 2;
         // Mirrors the health bar on the left, shifted a full blip width so it sits outside the
         // border.
@@ -144,7 +144,7 @@ public class TopScrollerGUI : MonoBehaviour
     public void CropViewSides()
     {
         // The border scales to screen height while keeping the texture's aspect ratio.
-        borderWidth = borderLeft.width * ((float)Screen.height / (float)borderLeft.height);
+        borderWidth = borderLeft.width * ((float)Screen.height / borderLeft.height);
         Color prevColour = GUI.color;
 
         GUI.color = Color.black;
